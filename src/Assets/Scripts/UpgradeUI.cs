@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class UpgradeUI : MonoBehaviour {
+    public Player_datacollect Pdata;
+}
