@@ -33,10 +33,10 @@ public static class Program
             Input.axes.Clear();
             Find<LaunchButton>().Launch();
             Run(5);
-            Say("Fire " + shot + " at " + Position(me.transform) + ": button interactable " + Find<LaunchButton>().GetComponent<Button>().interactable);
-            while (!Find<LaunchButton>().GetComponent<Button>().interactable) Run(1);
-            ExpBar bar = Find<ExpBar>();
-            Say("  score " + bar.tex.text + ", " + bar.texlv.text);
+            Button button = Find<LaunchButton>().GetComponent<Button>();
+            Say("Fire " + shot + ", launch button interactable: " + button.interactable);
+            while (!button.interactable) Run(1);
+            Say("  score " + Find<ExpBar>().tex.text + ", " + Find<ExpBar>().texlv.text);
             if (Find<Canvas_changeweapon>() != null)
             {
                 Say("  weapon change offered: the user takes the sword");
@@ -58,7 +58,10 @@ public static class Program
         Vector3 ahead = me.rotation * new Vector3(0, 1), d = item.position - me.position;
         return Distance(item, me) < 4.5f && (ahead.x * d.x + ahead.y * d.y) > 0.9f * Distance(item, me);
     }
-    static float Distance(Transform a, Transform b) => Mathf.Sqrt((a.position - b.position).x * (a.position - b.position).x + (a.position - b.position).y * (a.position - b.position).y);
-    static string Position(Transform t) => "(" + t.position.x.ToString("0.0") + ", " + t.position.y.ToString("0.0") + ")";
+    static float Distance(Transform a, Transform b)
+    {
+        Vector3 d = a.position - b.position;
+        return Mathf.Sqrt(d.x * d.x + d.y * d.y);
+    }
     static void Say(string line) => System.Console.WriteLine(line);
 }

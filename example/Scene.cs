@@ -21,31 +21,31 @@ public static class Scene
 
         GameObject color = Canvas("Colour");
         ColorMenu menu = color.AddComponent<ColorMenu>();
-        menu.Rslider = Obj("R", color).AddComponent<Slider>();
-        menu.Gslider = Obj("G", color).AddComponent<Slider>();
-        menu.Bslider = Obj("B", color).AddComponent<Slider>();
-        menu.player = Sprite("Preview", color).gameObject;
+        menu.Rslider = Add<Slider>("R", color);
+        menu.Gslider = Add<Slider>("G", color);
+        menu.Bslider = Add<Slider>("B", color);
+        menu.player = Add<SpriteRenderer>("Preview", color).gameObject;
 
         GameObject login = Canvas("Login menu");
         LoginMenu loginmenu = login.AddComponent<LoginMenu>();
-        loginmenu.Infield = Obj("Name", login).AddComponent<InputField>();
+        loginmenu.Infield = Add<InputField>("Name", login);
         loginmenu.colorCanvas = color;
-        Text("High score", login).gameObject.AddComponent<HighScoreText>();
+        Add<Text>("High score", login).gameObject.AddComponent<HighScoreText>();
 
         GameObject ui = Canvas("Game UI");
         ui.AddComponent<UpgradeUI>();
-        ExpBar expbar = Obj("Exp bar", ui).AddComponent<ExpBar>();
+        ExpBar expbar = Add<ExpBar>("Exp bar", ui);
         expbar.Bar = Obj("Bar", expbar.gameObject);
-        expbar.tex = Text("Exp", expbar.gameObject);
-        expbar.texlv = Text("Lv", expbar.gameObject);
+        expbar.tex = Add<Text>("Exp", expbar.gameObject);
+        expbar.texlv = Add<Text>("Lv", expbar.gameObject);
         expbar.Prefabs = new[] { change, change };
         GameObject button = Obj("Launch button", ui);
         button.AddComponent<Button>();
         button.AddComponent<Image>();
-        button.AddComponent<LaunchButton>().Mytext = Text("Launch", button);
-        Text("Leader board", ui).gameObject.AddComponent<LeaderBoard>().tex_score = Text("Scores", ui);
+        button.AddComponent<LaunchButton>().Mytext = Add<Text>("Launch", button);
+        Add<Text>("Leader board", ui).gameObject.AddComponent<LeaderBoard>().tex_score = Add<Text>("Scores", ui);
 
-        GameObject control = Obj("Game control", "Gamecontrol");
+        GameObject control = Obj("Game control", null, "Gamecontrol");
         Player_Oninit init = control.AddComponent<Player_Oninit>();
         init.Players = new[] { "Player", "Shell", "Sword" };
         init.AIs = new[] { "AI Player", "AI Shell", "AI Sword" };
@@ -54,25 +54,25 @@ public static class Scene
         init.Loginmenu = login;
         control.AddComponent<Storage>();
 
-        GameObject cam = Obj("Main Camera", "MainCamera");
+        GameObject cam = Obj("Main Camera", null, "MainCamera");
         cam.transform.position = new Vector3(0, 0, -10);
         cam.AddComponent<Camera>();
         cam.AddComponent<Camera_follow>();
         cam.AddComponent<Collider2D>().radius = 15;
         NameCheck names = cam.AddComponent<NameCheck>();
         names.Parent = Canvas("Names");
-        names.Tex = Text("Name tag", null).gameObject;
+        names.Tex = Add<Text>("Name tag").gameObject;
         names.Tex.tag = "CanvasName";
         names.Tex.AddComponent<Text_playername>();
 
-        BGInit bg = Obj("Background").AddComponent<BGInit>();
-        bg.BG = Sprite("Tile", null).gameObject;
+        BGInit bg = Add<BGInit>("Background");
+        bg.BG = Add<SpriteRenderer>("Tile").gameObject;
         bg.width = bg.height = 10;
         bg.width_number = bg.height_number = 3;
         bg.Invisiablewalls = Obj("Invisiable walls");
-        HealthbarItem bar = Obj("Item health bar").AddComponent<HealthbarItem>();
-        bar.A = Sprite("A", bar.gameObject);
-        bar.B = Sprite("B", bar.gameObject);
+        HealthbarItem bar = Add<HealthbarItem>("Item health bar");
+        bar.A = Add<SpriteRenderer>("A", bar.gameObject);
+        bar.B = Add<SpriteRenderer>("B", bar.gameObject);
         bg.item = new[] { Item(20, 10, bar.gameObject), Item(100, 40, bar.gameObject) };
         bg.itemnum = new[] { 10, 4 };
 
@@ -80,16 +80,13 @@ public static class Scene
         Object.Instantiate(login, Vector3.zero, Quaternion.identity);
     }
 
-    static GameObject Obj(string name, string tag = "Untagged")
+    static GameObject Obj(string name, GameObject parent = null, string tag = "Untagged")
     {
-        return new GameObject(name) { tag = tag };
-    }
-    static GameObject Obj(string name, GameObject parent)
-    {
-        GameObject g = Obj(name);
-        g.transform.parent = parent.transform;
+        var g = new GameObject(name) { tag = tag };
+        if (parent) g.transform.parent = parent.transform;
         return g;
     }
+    static T Add<T>(string name, GameObject parent = null) where T : Component, new() => Obj(name, parent).AddComponent<T>();
     static GameObject Canvas(string name)
     {
         GameObject g = Obj(name);
@@ -97,12 +94,10 @@ public static class Scene
         g.AddComponent<CanvasAutoLocate>();
         return g;
     }
-    static Text Text(string name, GameObject parent) => (parent ? Obj(name, parent) : Obj(name)).AddComponent<Text>();
-    static SpriteRenderer Sprite(string name, GameObject parent) => (parent ? Obj(name, parent) : Obj(name)).AddComponent<SpriteRenderer>();
 
     static GameObject Item(int exp, int hp, GameObject healthbar)
     {
-        GameObject g = Obj("Item", "Item");
+        GameObject g = Obj("Item", null, "Item");
         g.layer = 8;
         g.AddComponent<Collider2D>();
         Rigidbody2D body = g.AddComponent<Rigidbody2D>();
@@ -121,7 +116,7 @@ public static class Scene
     // A player prefab: its laser has its own PhotonView; a shell's warning pictures are what hurts.
     static void Player(string name, bool shell, bool sword, bool ai)
     {
-        GameObject p = Obj(name, "Player");
+        GameObject p = Obj(name, null, "Player");
         p.AddComponent<SpriteRenderer>();
         p.AddComponent<Collider2D>();
         p.AddComponent<PhotonView>();
@@ -137,9 +132,9 @@ public static class Scene
             brain.sword = sword;
             brain.shell = shell;
         }
-        HealthBar hp = Obj("Health bar", p).AddComponent<HealthBar>();
-        hp.A = Sprite("A", hp.gameObject);
-        hp.B = Sprite("B", hp.gameObject);
+        HealthBar hp = Add<HealthBar>("Health bar", p);
+        hp.A = Add<SpriteRenderer>("A", hp.gameObject);
+        hp.B = Add<SpriteRenderer>("B", hp.gameObject);
         GameObject l = Obj("Laser", p);
         l.AddComponent<PhotonView>();
         Player_Laser laser = l.AddComponent<Player_Laser>();
@@ -157,7 +152,7 @@ public static class Scene
         if (!shell) warning.AddComponent<Warining_selfscale>();
         laser.Warning = new[] { warning };
         laser.Laser = shell ? new GameObject[0] : new[] { beam };
-        laser.Claws = new[] { Obj("Claw", l).AddComponent<Claws_random>() };
+        laser.Claws = new[] { Add<Claws_random>("Claw", l) };
         PhotonNetwork.PrefabCache[name] = p;
     }
 }

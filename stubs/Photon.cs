@@ -42,19 +42,19 @@ public static class PhotonNetwork
     internal static int actor = -1;
     static bool offline;
     static int lastViewID;
-    public static bool connected, inRoom;
+    public static bool inRoom;
     public static bool isMasterClient => inRoom;
     public static Dictionary<string, GameObject> PrefabCache = new Dictionary<string, GameObject>(); // Resources' player prefabs
 
     public static bool offlineMode
     {
         get => offline;
-        set { offline = connected = value; if (value) Later("OnConnectedToMaster"); }
+        set { offline = value; if (value) Later("OnConnectedToMaster"); }
     }
-    public static void ConnectUsingSettings(string gameVersion) { connected = true; Later("OnConnectedToMaster"); }
+    public static void ConnectUsingSettings(string gameVersion) => Later("OnConnectedToMaster");
     public static void JoinRandomRoom() { if (offline) CreateRoom(null); else Later("OnPhotonRandomJoinFailed"); }
     public static void CreateRoom(string roomName) => Engine.next.Add(() => { inRoom = true; actor = 1; Broadcast("OnJoinedRoom"); });
-    public static void Disconnect() { inRoom = connected = offline = false; actor = -1; }
+    public static void Disconnect() { inRoom = offline = false; actor = -1; }
 
     public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group) => Spawn(prefabName, position, rotation, actor);
     public static GameObject InstantiateSceneObject(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data) => Spawn(prefabName, position, rotation, 0);

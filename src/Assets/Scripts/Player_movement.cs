@@ -9,7 +9,7 @@ public class Player_movement : Photon.MonoBehaviour {
     private bool CDing;
     private float CDtime;
 
-    void Start () {
+    void Awake () {
         Pdata = this.gameObject.GetComponent<Player_datacollect>();
     }
 
