@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine, UnityEngine.UI): the members Laser.io's scripts call, and
+// Stand-in for the Unity engine (UnityEngine; its UI is in UnityUI.cs): the members Laser.io's scripts call, and
 // Engine, the frame loop that Unity's host runs. 2D only: a rotation is an angle about z, colliders are
 // circles that send trigger messages, rigidbodies drift, nothing is drawn.
 using System;
