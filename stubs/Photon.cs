@@ -31,7 +31,7 @@ public class PhotonView : Photon.MonoBehaviour
         if (!PhotonNetwork.inRoom) { Debug.LogError("RPC " + methodName + " needs a room"); return; }
         foreach (UnityEngine.MonoBehaviour m in gameObject.comps.OfType<UnityEngine.MonoBehaviour>())
         {
-            MethodInfo f = m.GetType().GetMethod(methodName, Engine.All);
+            MethodInfo f = Engine.Method(m, methodName);
             if (f != null && f.IsDefined(typeof(PunRPC))) Engine.Call(m, f, parameters);
         }
     }

@@ -253,11 +253,12 @@ public static class Engine
         foreach (var r in routines.ToList()) if (!r.m || Time.time >= r.t) { routines.Remove(r); if (r.m) Step(r.m, r.e); }
 
         List<Collider2D> cs = objs.Where(g => g && g.activeInHierarchy).SelectMany(g => g.comps.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+        List<Vector3> at = cs.Select(c => c.transform.position).ToList();
         var overlaps = new HashSet<(Collider2D, Collider2D)>();
         for (int i = 0; i < cs.Count; i++)
             for (int j = i + 1; j < cs.Count; j++)
             {
-                Vector3 d = cs[i].transform.position - cs[j].transform.position;
+                Vector3 d = at[i] - at[j];
                 float r = cs[i].radius + cs[j].radius;
                 if (d.x * d.x + d.y * d.y >= r * r) continue;
                 overlaps.Add((cs[i], cs[j]));
@@ -274,9 +275,14 @@ public static class Engine
     static void Tell(GameObject g, string message, Collider2D other) { if (g) foreach (MonoBehaviour m in g.comps.OfType<MonoBehaviour>().ToList()) Send(m, message, other); }
     internal static void Awake(MonoBehaviour m) { if (!m.awoken) { m.awoken = true; Send(m, "Awake"); } }
 
+    internal static MethodInfo Method(MonoBehaviour m, string name)
+    {
+        if (!methods.TryGetValue((m.GetType(), name), out MethodInfo f)) methods[(m.GetType(), name)] = f = m.GetType().GetMethod(name, All);
+        return f;
+    }
     internal static void Send(MonoBehaviour m, string message, params object[] args)
     {
-        if (!methods.TryGetValue((m.GetType(), message), out MethodInfo f)) methods[(m.GetType(), message)] = f = m.GetType().GetMethod(message, All);
+        MethodInfo f = Method(m, message);
         if (f != null) Call(m, f, args);
     }
     internal static void Call(MonoBehaviour m, MethodInfo f, object[] args)
