@@ -63,7 +63,7 @@ public static class PhotonNetwork
     static GameObject Spawn(string prefabName, Vector3 position, Quaternion rotation, int owner)
     {
         if (!inRoom) { Debug.LogError("Instantiate " + prefabName + " needs a room"); return null; }
-        var g = (GameObject)UnityEngine.Object.Instantiate(PrefabCache[prefabName], position, rotation);
+        var g = UnityEngine.Object.Instantiate(PrefabCache[prefabName], position, rotation);
         foreach (PhotonView v in g.GetComponentsInChildren<PhotonView>()) { v.ownerId = owner; v.viewID = ++lastViewID; }
         return g;
     }

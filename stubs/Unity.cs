@@ -19,10 +19,10 @@ public class Object
     public static T[] FindObjectsOfType<T>() where T : class => Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<T>()).ToArray();
 
     // A prefab's copy: every reference into the prefab points into the copy, arrays are copied too.
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
     {
         var map = new Dictionary<object, object>();
-        GameObject g = Copy((GameObject)original, map);
+        GameObject g = Copy(original as GameObject, map);
         foreach (Component c in map.Values.OfType<Component>())
             for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Engine.All | BindingFlags.DeclaredOnly)) f.SetValue(c, Remap(f.GetValue(c), map));
@@ -30,7 +30,7 @@ public class Object
         g.transform.rotation = rotation;
         Engine.Load(g);
         foreach (MonoBehaviour m in g.GetComponentsInChildren<MonoBehaviour>()) if (m.gameObject.activeInHierarchy) Engine.Awake(m);
-        return g;
+        return g as T;
     }
     static GameObject Copy(GameObject s, Dictionary<object, object> map)
     {

@@ -28,7 +28,7 @@ public class BGInit : MonoBehaviour {
         {
             for (int j = 0; j <= 2 * height_number; j++)
             {
-                GameObject clone = Instantiate(BG, temp, Quaternion.identity) as GameObject;
+                GameObject clone = Instantiate(BG, temp, Quaternion.identity);
                 if (temp.x <= -width_number * width + 9
                     || temp.x >= width_number * width - 9
                     || temp.y <= -height_number * height + 9.5
@@ -39,9 +39,9 @@ public class BGInit : MonoBehaviour {
                 }
 
                 clone.transform.parent=this.gameObject.transform;
-                temp.y += (float)(height);
+                temp.y += height;
             }
-            temp.x += (float)(width);
+            temp.x += width;
             temp.y = -height_number * height;
         }
     }
@@ -54,7 +54,7 @@ public class BGInit : MonoBehaviour {
         for(int i=0;i<item.Length;i++){
             for(int j=0;j<itemnum[i];j++){
                 Vector3 temp = new Vector3(Random.Range(-width0,width0),Random.Range(-height0,height0),0);
-                GameObject clone = Instantiate(item[i],temp, Quaternion.identity) as GameObject;
+                GameObject clone = Instantiate(item[i],temp, Quaternion.identity);
                 clone.transform.parent=this.gameObject.transform;
             }
         }
@@ -68,7 +68,7 @@ public class BGInit : MonoBehaviour {
             for (int j = 0; j < itemnum[i] / 10; j++)
             {
                 Vector3 temp = new Vector3(Random.Range(-width0, width0), Random.Range(-height0, height0), 0);
-                GameObject clone = Instantiate(item[i], temp, Quaternion.identity) as GameObject;
+                GameObject clone = Instantiate(item[i], temp, Quaternion.identity);
                 clone.transform.parent = this.gameObject.transform;
             }
         }

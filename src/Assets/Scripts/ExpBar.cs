@@ -53,13 +53,13 @@ public class ExpBar : MonoBehaviour
                 Instantiate(Prefabs[Pdata.SecondChange], Vector3.zero, Quaternion.identity);
             }
         }
-        float exppercentage = (float)expleft/(float)Pdata.UpgradeScore[LV];
+        float exppercentage = (float)expleft/Pdata.UpgradeScore[LV];
         Bar.GetComponent<RectTransform>().anchoredPosition = new Vector3(-190 + 181 * exppercentage, 0, 0);
 
 
 
 
 
-        texlv.text = "Lv." + (LV).ToString();
+        texlv.text = "Lv." + LV.ToString();
     }
 }

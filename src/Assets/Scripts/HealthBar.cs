@@ -29,10 +29,10 @@ public class HealthBar : MonoBehaviour {
             float per = Hp / MHp;
             B.transform.localScale = new Vector3(per,1,1);
 
-            if (per >= (float)0.5)
+            if (per >= 0.5f)
             {
                 B.color = Color.green;
-            }else if (per >= (float)0.25){
+            }else if (per >= 0.25f){
                 B.color = Color.yellow;
             }else{
                 B.color = Color.red;

@@ -18,14 +18,14 @@ public class HealthbarItem : MonoBehaviour {
     }
     public void UpdateHp(int Hp,int MHp){
 
-        float per = (float)Hp/ (float)MHp;
+        float per = (float)Hp / MHp;
         B.transform.localScale = new Vector3(per, 1, 1);
 
-        if (per >= (float)0.5)
+        if (per >= 0.5f)
         {
             B.color = Color.green;
         }
-        else if (per >= (float)0.25)
+        else if (per >= 0.25f)
         {
             B.color = Color.yellow;
         }

@@ -40,7 +40,7 @@ public class Item_floating : MonoBehaviour {
         if (!evergethut)
         {
             evergethut = true;
-            Healthbar = Instantiate(Healthbar_pfb, this.transform.position + healthbar_position, Quaternion.identity) as GameObject;
+            Healthbar = Instantiate(Healthbar_pfb, this.transform.position + healthbar_position, Quaternion.identity);
             Healthbar.transform.parent = this.gameObject.transform;
             Healthbar.GetComponent<HealthbarItem>().Item = this.gameObject.transform;
             Healthbar.GetComponent<HealthbarItem>().Position = healthbar_position;

@@ -102,8 +102,8 @@ public class LeaderBoard : MonoBehaviour {
         tex.text = null;
         tex_score.text = null;
         for (int i = 1;i<=10;i++){
-            tex.text+="#"+i+"  "+LBname[i-1].ToString()+"\n".ToString();
-            tex_score.text += LBscore[i - 1].ToString() + "\n".ToString();
+            tex.text+="#"+i+"  "+LBname[i-1]+"\n";
+            tex_score.text += LBscore[i - 1].ToString() + "\n";
         }
     }
     void DeletefromLB(int vid)

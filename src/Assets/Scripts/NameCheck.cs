@@ -11,7 +11,7 @@ public class NameCheck : MonoBehaviour
         if (other.tag == "Player" && !other.GetComponent<PhotonView>().isMine)
         {
             string nm = other.GetComponent<Player_datacollect>().Name;
-            GameObject clone = Instantiate(Tex, Vector3.zero, Quaternion.Euler(4, 28, 10)) as GameObject;
+            GameObject clone = Instantiate(Tex, Vector3.zero, Quaternion.Euler(4, 28, 10));
             clone.GetComponent<RectTransform>().SetParent(Parent.transform);
             clone.GetComponent<Text>().text = nm;
             clone.GetComponent<Text_playername>().follower = other.gameObject.transform;

@@ -75,7 +75,7 @@ public class Player_Oninit : MonoBehaviour {
         Pdata.PV.RPC("SetPlayer", PhotonTargets.All, Pname, color);
         if (!UI)
         {
-            UI = (Instantiate(GameUI, Vector3.zero, Quaternion.identity) as GameObject).GetComponent<UpgradeUI>();
+            UI = Instantiate(GameUI, Vector3.zero, Quaternion.identity).GetComponent<UpgradeUI>();
         }
         UI.Pdata = Pdata;
         ExpBar expbar = UI.gameObject.GetComponentInChildren<ExpBar>();
