@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 public class HighScoreText : MonoBehaviour {
 	void Start () {
-        Text myhighscoretext = this.gameObject.GetComponent<Text>();
-        myhighscoretext.text=PlayerPrefs.GetInt("Hiscore").ToString();
+        this.gameObject.GetComponent<Text>().text=PlayerPrefs.GetInt("Hiscore").ToString();
 	}
 }

@@ -13,7 +13,7 @@ public class LeaderBoard : MonoBehaviour {
     void Start () {
         tex = this.gameObject.GetComponent<Text>();
         Storage STG = GameObject.FindWithTag("Gamecontrol").GetComponent<Storage>();
-        STG.LB = this.gameObject.GetComponent<LeaderBoard>();
+        STG.LB = this;
         if (STG.Sscore[0] == 0)
         {
             return;

@@ -11,9 +11,7 @@ public class LoginMenu : MonoBehaviour {
             Name=" ";
         }
         Name = Name.Substring(0,Mathf.Min(Name.Length,10));
-        GameObject Gamecontrol = GameObject.FindWithTag("Gamecontrol");
-        Player_Oninit GM = Gamecontrol.GetComponent<Player_Oninit>();
-        GM.StartGame(Name,true);
+        GameObject.FindWithTag("Gamecontrol").GetComponent<Player_Oninit>().StartGame(Name,true);
         Destroy(this.gameObject);
     }
 
@@ -24,9 +22,7 @@ public class LoginMenu : MonoBehaviour {
             Name=" ";
         }
         Name = Name.Substring(0,Mathf.Min(Name.Length,10));
-        GameObject Gamecontrol = GameObject.FindWithTag("Gamecontrol");
-        Player_Oninit GM = Gamecontrol.GetComponent<Player_Oninit>();
-        GM.StartGame(Name, false);
+        GameObject.FindWithTag("Gamecontrol").GetComponent<Player_Oninit>().StartGame(Name, false);
         Destroy(this.gameObject);
     }
 

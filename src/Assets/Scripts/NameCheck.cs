@@ -10,10 +10,9 @@ public class NameCheck : MonoBehaviour
     {
         if (other.tag == "Player" && !other.GetComponent<PhotonView>().isMine)
         {
-            string nm = other.GetComponent<Player_datacollect>().Name;
             GameObject clone = Instantiate(Tex, Vector3.zero, Quaternion.Euler(4, 28, 10));
             clone.GetComponent<RectTransform>().SetParent(Parent.transform);
-            clone.GetComponent<Text>().text = nm;
+            clone.GetComponent<Text>().text = other.GetComponent<Player_datacollect>().Name;
             clone.GetComponent<Text_playername>().follower = other.gameObject.transform;
             clone.GetComponent<Text_playername>().ViewID = other.GetComponent<PhotonView>().viewID;
             clone.transform.localScale = new Vector3(1, 1, 1);
