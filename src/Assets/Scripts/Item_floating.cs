@@ -11,7 +11,7 @@ public class Item_floating : MonoBehaviour {
     GameObject Healthbar;
 
     Rigidbody2D RB;
-    bool evergethut;
+    bool evergethurt;
     public Vector3 healthbar_position;
 
 
@@ -37,9 +37,9 @@ public class Item_floating : MonoBehaviour {
     {
         hp -= damage;
 
-        if (!evergethut)
+        if (!evergethurt)
         {
-            evergethut = true;
+            evergethurt = true;
             Healthbar = Instantiate(Healthbar_pfb, this.transform.position + healthbar_position, Quaternion.identity);
             Healthbar.transform.parent = this.gameObject.transform;
             Healthbar.GetComponent<HealthbarItem>().Item = this.gameObject.transform;

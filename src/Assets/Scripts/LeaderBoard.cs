@@ -61,8 +61,8 @@ public class LeaderBoard : MonoBehaviour {
             }
             else
             {
-                int temp = System.Array.IndexOf(viewID, ID);
-                if(temp == 0)
+                int index = System.Array.IndexOf(viewID, ID);
+                if(index == 0)
                 {
                     LBscore[0] = Score;
                     LBname[0] = Playername;
@@ -70,7 +70,7 @@ public class LeaderBoard : MonoBehaviour {
                     updateLeaderBoard();
                     return;
                 }
-                for (int i = (temp-1); i >= 0; i--)
+                for (int i = (index-1); i >= 0; i--)
                 {
                     if (Score >= LBscore[i])
                     {

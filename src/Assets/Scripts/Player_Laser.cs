@@ -25,17 +25,17 @@ public class Player_Laser : MonoBehaviour {
             foreach (GameObject TheLaser in Laser){
                 TheLaser.SetActive(true);
             } 
-            foreach (Claws_random ite in Claws){
-                ite.open();
+            foreach (Claws_random claw in Claws){
+                claw.open();
             }
             yield return new WaitForSeconds(8 - Pdata.warningTime*2);
             foreach (GameObject TheLaser in Laser)
             {
                 TheLaser.SetActive(false);
             }
-            foreach (Claws_random ite in Claws)
+            foreach (Claws_random claw in Claws)
             {
-                ite.returntonormal();
+                claw.returntonormal();
             }
         }
         else if (Shell)
@@ -56,9 +56,9 @@ public class Player_Laser : MonoBehaviour {
                 WarningPic.GetComponent<Warining_selfscale>().cd = Pdata.warningTime;
                 WarningPic.GetComponent<Warining_selfscale>().increase = true;
             }
-            foreach (Claws_random ite in Claws)
+            foreach (Claws_random claw in Claws)
             {
-                ite.clawsmove = true;
+                claw.clawsmove = true;
             }
             yield return new WaitForSeconds(Pdata.warningTime);
             
@@ -74,20 +74,20 @@ public class Player_Laser : MonoBehaviour {
             {
                 TheLaser.SetActive(true);
             }
-            foreach (Claws_random ite in Claws)
+            foreach (Claws_random claw in Claws)
             {
-                ite.clawsmove0 = true;
+                claw.clawsmove0 = true;
             }
             yield return new WaitForSeconds(0.2f);
             foreach (GameObject TheLaser in Laser)
             {
                 TheLaser.SetActive(false);
             }
-            foreach (Claws_random ite in Claws)
+            foreach (Claws_random claw in Claws)
             {
-                ite.clawsmove = false;
-                ite.clawsmove0 = false;
-                ite.returntonormal();
+                claw.clawsmove = false;
+                claw.clawsmove0 = false;
+                claw.returntonormal();
             }
 
             PM.moving = true;
